@@ -1,0 +1,42 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using EvreTix.BLL;
+using EvreTix.Common;
+using EvreTix.Components;
+using EvreTix.Model;
+namespace EvreTix.WebSite.User.Info
+{
+    public partial class ViewExpHis : System.Web.UI.Page
+    {
+        B_User buser = new B_User();
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            if (!Page.IsPostBack)
+            {
+                buser.CheckIsLogin();
+                buser.GetLogin();
+                int pid = DataConverter.CLng(Request.QueryString["PID"]);
+                if (pid <= 0)
+                {
+                    function.WriteErrMsg("缺少必要参数！", "ExpHis.aspx");
+                    return;
+                }
+                M_UserExpHis mpth = B_History.GetExpHis(pid);
+                RepNodeBind(mpth);
+            }
+        }
+        private void RepNodeBind(M_UserExpHis info)
+        {
+            LblOperDate.Text = info.HisTime.ToString();
+            LblOperatorIP.Text = info.OperatorIP;
+            LblCount.Text = info.score.ToString();
+            LblDetail.Text = info.detail;
+            LblOperator.Text = buser.GetUserByUserID(info.Operator).UserName;
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using EvreTix.BLL;
+using EvreTix.Common;
+using EvreTix.Model;
+public partial class User_Info_PostPointP : BasePage
+{
+    B_User buser = new B_User();
+    B_Group bgp = new B_Group();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (Page.IsPostBack == false)
+        {
+            if (!buser.CheckLogin())
+            {
+                Response.Write("<script>alert('请先登录！');location.href='/User/Login.aspx'</script>");
+                return;
+            }
+            M_UserInfo uinfo = buser.GetLogin();
+            int UserID = uinfo.UserID;
+            HdnUserID.Value = UserID.ToString();
+            UserName2.Text = "";
+            lblCoin.Text = uinfo.Purse.ToString();
+        }
+    }
+    protected void EBtnSubmit_Click(object sender, EventArgs e)
+    {
+            M_UserInfo uinfo = buser.GetLogin();
+            string second = Second.Text;
+            if (StringHelper.MD5(second) == uinfo.PayPassWord)
+            {
+                if (this.Page.IsValid)
+                {
+                    M_UserInfo mu = buser.GetLogin();
+                    int UserID = mu.UserID;
+                    int Score = DataConverter.CLng(TxtScore.Text);
+                    double purse = DataConverter.CDouble(Txtpurse.Text);
+                    string mid = UserName2.Text;
+                    M_UserInfo NewuMsg = buser.GetUserByName(mid);
+                    //判断积分是否可以赠送
+                    if ((TrueName.Text != "没有对应用户") && (TrueName.Text != ""))
+                    {
+                        if (Score <= 0 || purse < 0)
+                        {
+                            ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('请输入正确的积分数！');</script>");
+                        }
+                        else if ((rblExp.Value == "3") && (mu.UserExp - Score) > 0)
+                        {
+                            try
+                            {
+                                //*首先扣除自身用户表里的资金
+                                if (buser.MinusPurse(UserID, purse))
+                                {
+                                    //**生成一个赠送的用户积分记录
+                                    M_UserExpDomP gm = new M_UserExpDomP();
+                                    gm.UserID = mu.UserID;
+                                    gm.Operator = mu.UserID;
+                                    gm.Detail = mu.UserName + "赠送给" + NewuMsg.UserName + ":" + Score + "积分，付佣金：" + purse + "金额" + TxtDetail.Text;
+                                    gm.Score = -purse;
+                                    gm.HisTime = DateTime.Now;
+                                    gm.OperatorIP = Request.UserHostAddress;
+                                    B_History.GetInsert(gm);
+                                }
+                                //*积分提升
+                                if (buser.AddExp(NewuMsg.UserID, Score))
+                                {
+                                    //**生成一个获得积分的积分记录
+                                    M_UserExpHis Exp = new M_UserExpHis();
+                                    Exp.UserID = NewuMsg.UserID;
+                                    Exp.Operator = mu.UserID;
+                                    Exp.detail = NewuMsg.UserName + "获得" + mu.UserName + "赠送:" + Score + "积分 " + TxtDetail.Text;
+                                    Exp.score = Score;
+                                    Exp.HisTime = DateTime.Now;
+                                    Exp.OperatorIP = Request.UserHostAddress;
+                                    B_History.AddExpHis(Exp);
+                                }
+                                Response.Write("<script>alert('成功赠送" + Score + "个积分');window.location.href=window.location.href;</script>");
+                            }
+                            catch
+                            {
+                                ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('请输入正确的积分数！');</script>");
+                            }
+                        }
+                        else
+                        { ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('您的积分不足，目前剩余" + mu.UserExp + "分！');</script>"); }
+                    }
+                    else
+                    { Response.Write("<script>alert('用户信息有误，请核对！'); </script>"); }
+                }
+            }
+            else
+            {
+                Response.Write("<script>alert('二级密码错误,请重新输入！');</script>");
+            }
+    }
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+        Response.Redirect("Userinfo.aspx?id=" + HdnUserID.Value);
+    }
+    protected void TextBox4_TextChanged(object sender, EventArgs e)
+    {
+        if (DataConverter.CDouble(TxtScore.Text) > 0)
+        {
+            double x = Convert.ToDouble(TxtScore.Text);
+            EvreTix.Components.SiteConfigInfo info1 = EvreTix.Components.SiteConfig.ConfigInfo();
+            double purse = x * info1.UserConfig.IntegralPercentage / 100;
+            Txtpurse.Text = purse.ToString();
+        }
+        else
+        { TxtScore.Text = ""; Txtpurse.Text = ""; }
+    }
+    #region 根据用户名查询真实姓名
+    protected void TextBox2_TextChanged(object sender, EventArgs e)
+    {
+        string mid = UserName2.Text;
+        int UserID = buser.GetUserAllUserID(mid);
+        if (UserID == 0)
+        {
+            TrueName.Text = "没有对应用户";
+        }
+        else
+        {
+            TrueName.Text = buser.GetUserBaseIDByUserID(UserID);
+        }
+    }
+    #endregion
+}
