@@ -1,0 +1,81 @@
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using EvreTix.Common;
+using EvreTix.Model;
+using EvreTix.SQLDAL;
+
+namespace EvreTix.BLL
+{
+    /// <summary>
+    /// 会员，登录信息存于Forms验证票据（票据名为UserID）
+    /// </summary>
+    public class B_User
+    {
+        /// <summary>
+        /// 登录的会员，未登录为空会员（UserID为0）
+        /// </summary>
+        public M_UserInfo GetLogin()
+        {
+            HttpContext context = HttpContext.Current;
+            if (!context.Request.IsAuthenticated)
+            {
+                return new M_UserInfo();
+            }
+            return GetUserByUserID(DataConverter.CLng(context.User.Identity.Name));
+        }
+
+        public bool CheckLogin()
+        {
+            return GetLogin().UserID > 0;
+        }
+
+        /// <summary>
+        /// 未登录则转到登录页
+        /// </summary>
+        public void CheckIsLogin()
+        {
+            if (!CheckLogin())
+            {
+                FormsAuthentication.RedirectToLoginPage();
+                HttpContext.Current.Response.End();
+            }
+        }
+
+        /// <summary>
+        /// 没有该会员时为空会员（UserID为0）
+        /// </summary>
+        public M_UserInfo GetUserByUserID(int userId)
+        {
+            DataTable dt = Sql.Query("select * from ZL_User where UserID=@p0", userId);
+            return dt.Rows.Count > 0 ? GetModel(dt.Rows[0]) : new M_UserInfo();
+        }
+
+        /// <summary>
+        /// 没有该会员时为null
+        /// </summary>
+        public M_UserInfo GetUserByName(string userName)
+        {
+            DataTable dt = Sql.Query("select * from ZL_User where UserName=@p0", userName);
+            return dt.Rows.Count > 0 ? GetModel(dt.Rows[0]) : null;
+        }
+
+        private static M_UserInfo GetModel(DataRow dr)
+        {
+            M_UserInfo info = new M_UserInfo();
+            info.UserID = DataConverter.CLng(dr["UserID"]);
+            info.GroupID = DataConverter.CLng(dr["GroupID"]);
+            info.UserExp = DataConverter.CLng(dr["UserExp"]);
+            info.Status = DataConverter.CLng(dr["Status"]);
+            info.State = DataConverter.CLng(dr["State"]);
+            info.UserName = dr["UserName"].ToString();
+            info.Email = dr["Email"].ToString();
+            info.PayPassWord = dr["PayPassWord"].ToString();
+            info.CerificateLogo = dr["CerificateLogo"].ToString();
+            info.Purse = DataConverter.CDouble(dr["Purse"]);
+            info.UserPoint = DataConverter.CDouble(dr["UserPoint"]);
+            info.SilverCoin = DataConverter.CDouble(dr["SilverCoin"]);
+            return info;
+        }
+    }
+}

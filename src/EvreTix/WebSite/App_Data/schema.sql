@@ -1,0 +1,17 @@
+-- EvreTix database (SQLite); start.sh makes App_Data/EvreTix.db from it
+CREATE TABLE ZL_User (
+    UserID INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserName TEXT NOT NULL UNIQUE,
+    UserPwd TEXT NOT NULL,
+    Email TEXT NOT NULL DEFAULT '',
+    PayPassWord TEXT NOT NULL DEFAULT '',
+    GroupID INTEGER NOT NULL DEFAULT 1,
+    UserExp INTEGER NOT NULL DEFAULT 0,
+    Purse REAL NOT NULL DEFAULT 0,
+    UserPoint REAL NOT NULL DEFAULT 0,
+    SilverCoin REAL NOT NULL DEFAULT 0,
+    Status INTEGER NOT NULL DEFAULT 0,
+    State INTEGER NOT NULL DEFAULT 0,
+    CerificateLogo TEXT NOT NULL DEFAULT '',
+    seturl TEXT NOT NULL DEFAULT ''
+);
