@@ -60,6 +60,12 @@ namespace EvreTix.BLL
             return dt.Rows.Count > 0 ? GetModel(dt.Rows[0]) : null;
         }
 
+        public bool UpDateUser(M_UserInfo info)
+        {
+            return Sql.Exec("update ZL_User set UserName=@p0, Email=@p1, PayPassWord=@p2, CerificateLogo=@p3, GroupID=@p4, UserExp=@p5, Status=@p6, State=@p7, Purse=@p8, UserPoint=@p9, SilverCoin=@p10 where UserID=@p11",
+                info.UserName, info.Email, info.PayPassWord, info.CerificateLogo, info.GroupID, info.UserExp, info.Status, info.State, info.Purse, info.UserPoint, info.SilverCoin, info.UserID) > 0;
+        }
+
         private static M_UserInfo GetModel(DataRow dr)
         {
             M_UserInfo info = new M_UserInfo();

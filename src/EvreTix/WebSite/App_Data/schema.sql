@@ -15,3 +15,20 @@ CREATE TABLE ZL_User (
     CerificateLogo TEXT NOT NULL DEFAULT '',
     seturl TEXT NOT NULL DEFAULT ''
 );
+CREATE TABLE ZL_PointHis (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserID INTEGER NOT NULL,
+    Operator INTEGER NOT NULL,
+    UserPoint REAL NOT NULL,
+    OperatorIP TEXT,
+    Detail TEXT
+);
+CREATE TABLE ZL_UserExpHis (
+    ExpHisID INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserID INTEGER NOT NULL,
+    Operator INTEGER NOT NULL,
+    score INTEGER NOT NULL,
+    OperatorIP TEXT,
+    detail TEXT,
+    HisTime DATETIME NOT NULL
+);
