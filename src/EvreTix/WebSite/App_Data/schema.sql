@@ -32,3 +32,12 @@ CREATE TABLE ZL_UserExpHis (
     detail TEXT,
     HisTime DATETIME NOT NULL
 );
+-- RegSelect 1: the free group that members start in; 0: a group that members upgrade into
+CREATE TABLE ZL_Group (
+    GroupID INTEGER PRIMARY KEY AUTOINCREMENT,
+    GroupName TEXT NOT NULL,
+    RegSelect INTEGER NOT NULL DEFAULT 0,
+    UpGradeMoney REAL NOT NULL DEFAULT 0,
+    RebateRate REAL NOT NULL DEFAULT 0
+);
+INSERT INTO ZL_Group(GroupID, GroupName, RegSelect) VALUES(1, '注册会员', 1);
