@@ -23,6 +23,15 @@ namespace EvreTix.BLL
         }
 
         /// <summary>
+        /// 资金记录
+        /// </summary>
+        public static void GetInsert(M_UserExpDomP info)
+        {
+            Sql.Exec("insert into ZL_UserExpDomP(UserID, Operator, Score, Detail, OperatorIP, HisTime) values(@p0, @p1, @p2, @p3, @p4, @p5)",
+                info.UserID, info.Operator, info.Score, info.Detail, info.OperatorIP, info.HisTime);
+        }
+
+        /// <summary>
         /// 没有该记录时为空记录
         /// </summary>
         public static M_UserExpHis GetExpHis(int id)

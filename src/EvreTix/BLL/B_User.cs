@@ -60,6 +60,39 @@ namespace EvreTix.BLL
             return dt.Rows.Count > 0 ? GetModel(dt.Rows[0]) : null;
         }
 
+        /// <summary>
+        /// 没有该会员时为0
+        /// </summary>
+        public int GetUserAllUserID(string userName)
+        {
+            M_UserInfo info = GetUserByName(userName);
+            return info == null ? 0 : info.UserID;
+        }
+
+        /// <summary>
+        /// 会员的真实姓名
+        /// </summary>
+        public string GetUserBaseIDByUserID(int userId)
+        {
+            DataTable dt = Sql.Query("select TrueName from ZL_User where UserID=@p0", userId);
+            return dt.Rows.Count > 0 ? dt.Rows[0]["TrueName"].ToString() : "";
+        }
+
+        public bool MinusPurse(int userId, double money)
+        {
+            return AddPurse(userId, -money);
+        }
+
+        public bool AddPurse(int userId, double money)
+        {
+            return Sql.Exec("update ZL_User set Purse=Purse+@p0 where UserID=@p1", money, userId) > 0;
+        }
+
+        public bool AddExp(int userId, int exp)
+        {
+            return Sql.Exec("update ZL_User set UserExp=UserExp+@p0 where UserID=@p1", exp, userId) > 0;
+        }
+
         public bool UpDateUser(M_UserInfo info)
         {
             return Sql.Exec("update ZL_User set UserName=@p0, Email=@p1, PayPassWord=@p2, CerificateLogo=@p3, GroupID=@p4, UserExp=@p5, Status=@p6, State=@p7, Purse=@p8, UserPoint=@p9, SilverCoin=@p10 where UserID=@p11",

@@ -13,7 +13,8 @@ CREATE TABLE ZL_User (
     Status INTEGER NOT NULL DEFAULT 0,
     State INTEGER NOT NULL DEFAULT 0,
     CerificateLogo TEXT NOT NULL DEFAULT '',
-    seturl TEXT NOT NULL DEFAULT ''
+    seturl TEXT NOT NULL DEFAULT '',
+    TrueName TEXT NOT NULL DEFAULT ''
 );
 CREATE TABLE ZL_PointHis (
     ID INTEGER PRIMARY KEY AUTOINCREMENT,
@@ -30,6 +31,15 @@ CREATE TABLE ZL_UserExpHis (
     score INTEGER NOT NULL,
     OperatorIP TEXT,
     detail TEXT,
+    HisTime DATETIME NOT NULL
+);
+CREATE TABLE ZL_UserExpDomP (
+    ID INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserID INTEGER NOT NULL,
+    Operator INTEGER NOT NULL,
+    Score REAL NOT NULL,
+    Detail TEXT,
+    OperatorIP TEXT,
     HisTime DATETIME NOT NULL
 );
 -- RegSelect 1: the free group that members start in; 0: a group that members upgrade into
