@@ -51,3 +51,22 @@ CREATE TABLE ZL_Group (
     RebateRate REAL NOT NULL DEFAULT 0
 );
 INSERT INTO ZL_Group(GroupID, GroupName, RegSelect) VALUES(1, '注册会员', 1);
+CREATE TABLE ZL_InviteRecord (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserID INTEGER NOT NULL,
+    RecommUserId INTEGER NOT NULL,
+    isValid INTEGER NOT NULL DEFAULT 0,
+    isReset INTEGER NOT NULL DEFAULT 0
+);
+CREATE TABLE ZL_OrderList (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserName TEXT NOT NULL,
+    OrderStatus INTEGER NOT NULL,
+    Ordersamount REAL NOT NULL
+);
+CREATE TABLE ZL_UserOrderList (
+    id INTEGER PRIMARY KEY AUTOINCREMENT,
+    UserName TEXT NOT NULL,
+    OrderStatus INTEGER NOT NULL,
+    Ordersamount REAL NOT NULL
+);
