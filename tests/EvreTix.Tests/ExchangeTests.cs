@@ -53,6 +53,9 @@ public class ExchangeTests(Site site)
         Assert.Equal("10.0|10|0.0", site.Sql($"select Purse, UserExp, UserPoint from ZL_User where UserID={id}"));
         Assert.Contains("缺少必要参数！", browser.Get("/User/Info/ViewExpHis.aspx"));
         Assert.Contains("请先登录！", new Browser(site.Url).Get("/User/ExchangePoint.aspx"));
+        var visitor = new Browser(site.Url);
+        visitor.Get("/User/Info/ViewExpHis.aspx?PID=1");
+        Assert.EndsWith("/User/Login.aspx", visitor.Url);
     }
 
     [Fact]
