@@ -81,7 +81,12 @@ public class ExchangeTests(Site site)
         int id = site.AddUser("his1", "UserExp=50");
         var browser = site.Login("his1");
         browser.Post("EBtnSubmit", ("Exchange", "RblExp"), ("TxtExp", "30"));
-        string html = browser.Get("/User/Info/ViewExpHis.aspx?PID=" + site.Sql($"select ExpHisID from ZL_UserExpHis where UserID={id}"));
+        string page = "/User/Info/ViewExpHis.aspx?PID=" + site.Sql($"select ExpHisID from ZL_UserExpHis where UserID={id}");
+        string html = browser.Get(page);
         foreach (string shown in new[] { System.DateTime.Now.ToString("yyyy"), "127.0.0.1", "-30", "使用积分30分兑换3点点券", ">his1<" }) Assert.Contains(shown, html);
+        site.AddUser("his2");
+        html = site.Login("his2").Get(page);
+        Assert.Contains("该记录不存在！", html);
+        Assert.DoesNotContain("使用积分30分兑换3点点券", html);
     }
 }

@@ -19,7 +19,7 @@ namespace EvreTix.WebSite.User.Info
             if (!Page.IsPostBack)
             {
                 buser.CheckIsLogin();
-                buser.GetLogin();
+                M_UserInfo mu = buser.GetLogin();
                 int pid = DataConverter.CLng(Request.QueryString["PID"]);
                 if (pid <= 0)
                 {
@@ -27,6 +27,11 @@ namespace EvreTix.WebSite.User.Info
                     return;
                 }
                 M_UserExpHis mpth = B_History.GetExpHis(pid);
+                if (mpth.UserID != mu.UserID)
+                {
+                    function.WriteErrMsg("该记录不存在！", "ExpHis.aspx");
+                    return;
+                }
                 RepNodeBind(mpth);
             }
         }
