@@ -53,8 +53,8 @@ public class GiftTests(Site site)
         Assert.Contains(">张三<", browser.Html);
         Assert.Contains("value=\"2\"", browser.Html);
 
-        Assert.Contains("成功赠送20个积分", browser.Post("EBtnSubmit", ("Second", Site.PayPassword)));
-        Assert.Equal("98.0|50\n0.0|20", site.Sql($"select Purse, UserExp from ZL_User where UserID in ({giver}, {receiver}) order by UserID"));
+        Assert.Contains("成功赠送20个积分", browser.Post("EBtnSubmit", ("Second", Site.PayPassword), ("Txtpurse", "0")));
+        Assert.Equal("98.0|30\n0.0|20", site.Sql($"select Purse, UserExp from ZL_User where UserID in ({giver}, {receiver}) order by UserID"));
         Assert.Equal("-2.0", site.Sql($"select Score from ZL_UserExpDomP where UserID={giver}"));
         Assert.Equal($"20|{giver}", site.Sql($"select score, Operator from ZL_UserExpHis where UserID={receiver}"));
     }
@@ -70,8 +70,15 @@ public class GiftTests(Site site)
 
         browser = TypeGift("point7", "point8", "10");
         Assert.Contains("二级密码错误,请重新输入！", browser.Post("EBtnSubmit", ("Second", "wrong")));
-        Assert.Contains("您的积分不足，目前剩余50分！", browser.Post("EBtnSubmit", ("Second", Site.PayPassword), ("TxtScore", "50")));
+        Assert.Contains("您的积分不足，目前剩余50分！", browser.Post("EBtnSubmit", ("Second", Site.PayPassword), ("TxtScore", "51")));
         Assert.Contains("请输入正确的积分数！", browser.Post("EBtnSubmit", ("Second", Site.PayPassword), ("TxtScore", "0")));
         Assert.Equal("100.0|0|0", site.Sql($"select Purse, (select UserExp from ZL_User where UserName='point8'), (select count(*) from ZL_UserExpDomP where UserID={giver}) from ZL_User where UserID={giver}"));
+
+        site.Sql("update ZL_User set UserName='point9' where UserName='point8'");
+        Assert.Contains("赠送失败！", browser.Post("EBtnSubmit", ("Second", Site.PayPassword), ("TxtScore", "10")));
+        Assert.Equal("100.0|50", site.Sql($"select Purse, UserExp from ZL_User where UserID={giver}"));
+        site.Sql($"update ZL_User set Purse=0.5 where UserID={giver}; update ZL_User set UserName='point8' where UserName='point9'");
+        Assert.Contains("您的金额不足，目前余金额为0.5元！", browser.Post("EBtnSubmit", ("Second", Site.PayPassword)));
+        Assert.Equal("0.5|50|0", site.Sql($"select Purse, UserExp, (select UserExp from ZL_User where UserName='point8') from ZL_User where UserID={giver}"));
     }
 }

@@ -78,9 +78,12 @@ namespace EvreTix.BLL
             return dt.Rows.Count > 0 ? dt.Rows[0]["TrueName"].ToString() : "";
         }
 
+        /// <summary>
+        /// 余额不足时不扣除，为false
+        /// </summary>
         public bool MinusPurse(int userId, double money)
         {
-            return AddPurse(userId, -money);
+            return Sql.Exec("update ZL_User set Purse=Purse-@p0 where UserID=@p1 and Purse>=@p0", money, userId) > 0;
         }
 
         public bool AddPurse(int userId, double money)

@@ -39,7 +39,7 @@ public partial class User_Info_PostPointP : BasePage
                     M_UserInfo mu = buser.GetLogin();
                     int UserID = mu.UserID;
                     int Score = DataConverter.CLng(TxtScore.Text);
-                    double purse = DataConverter.CDouble(Txtpurse.Text);
+                    double purse = Score * EvreTix.Components.SiteConfig.ConfigInfo().UserConfig.IntegralPercentage / 100;
                     string mid = UserName2.Text;
                     M_UserInfo NewuMsg = buser.GetUserByName(mid);
                     //判断积分是否可以赠送
@@ -49,13 +49,15 @@ public partial class User_Info_PostPointP : BasePage
                         {
                             ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('请输入正确的积分数！');</script>");
                         }
-                        else if ((rblExp.Value == "3") && (mu.UserExp - Score) > 0)
+                        else if ((rblExp.Value == "3") && (mu.UserExp - Score) >= 0)
                         {
+                            bool refund = false;
                             try
                             {
-                                //*首先扣除自身用户表里的资金
-                                if (buser.MinusPurse(UserID, purse))
+                                //*首先扣除自身用户表里的资金和积分
+                                if (buser.MinusPurse(UserID, purse) && buser.AddExp(UserID, -Score))
                                 {
+                                    refund = true;
                                     //**生成一个赠送的用户积分记录
                                     M_UserExpDomP gm = new M_UserExpDomP();
                                     gm.UserID = mu.UserID;
@@ -66,9 +68,15 @@ public partial class User_Info_PostPointP : BasePage
                                     gm.OperatorIP = Request.UserHostAddress;
                                     B_History.GetInsert(gm);
                                 }
+                                else
+                                {
+                                    ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('您的金额不足，目前余金额为" + mu.Purse + "元！');</script>");
+                                    return;
+                                }
                                 //*积分提升
                                 if (buser.AddExp(NewuMsg.UserID, Score))
                                 {
+                                    refund = false;
                                     //**生成一个获得积分的积分记录
                                     M_UserExpHis Exp = new M_UserExpHis();
                                     Exp.UserID = NewuMsg.UserID;
@@ -83,7 +91,13 @@ public partial class User_Info_PostPointP : BasePage
                             }
                             catch
                             {
-                                ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('请输入正确的积分数！');</script>");
+                                //*赠送未完成，退回扣除的资金和积分
+                                if (refund)
+                                {
+                                    buser.AddPurse(UserID, purse);
+                                    buser.AddExp(UserID, Score);
+                                }
+                                ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('赠送失败！');</script>");
                             }
                         }
                         else
