@@ -23,14 +23,14 @@ public class GiftTests(Site site)
     }
 
     [Fact]
-    public void PostPurseRefusesAWrongReceiverOrAnAmountNotBelowTheBalance()
+    public void PostPurseRefusesAWrongReceiverOrAnAmountAboveTheBalance()
     {
         int giver = site.AddUser("purse3", "Purse=100");
         site.AddUser("purse4");
         var browser = site.Login("purse3");
         browser.Get("/User/PostPurse.aspx?Uname=purse4&emial=other@mail.cn&num=30");
         Assert.Contains("用户信息有误，请核对！", browser.Post("EBtnSubmit"));
-        Assert.Contains("您的金额不足，目前余金额为100元！", browser.Post("EBtnSubmit", ("UserEmail", "purse4@mail.cn"), ("TxtScore", "100")));
+        Assert.Contains("您的金额不足，目前余金额为100元！", browser.Post("EBtnSubmit", ("UserEmail", "purse4@mail.cn"), ("TxtScore", "101")));
         Assert.Equal("100.0|0", site.Sql($"select Purse, (select count(*) from ZL_UserExpDomP where UserID={giver}) from ZL_User where UserID={giver}"));
     }
 

@@ -44,7 +44,7 @@ namespace EvreTix.WebSite.User
                 }
                 if (!string.IsNullOrEmpty(Request.QueryString["num"]))
                 {
-                    TxtScore.Text = Convert.ToDouble(Request.QueryString["num"]).ToString();
+                    TxtScore.Text = DataConverter.CDouble(Request.QueryString["num"]).ToString();
                 }
 
                 this.lblCoin.Text = mu.Purse.ToString("0.00");
@@ -65,7 +65,7 @@ namespace EvreTix.WebSite.User
                 if (mu2 != null && mu2.Email == UserEmail.Text)
                 {
                     #region//金额
-                    if (this.rblExp.Value == "3" && money > 0 && mu.Purse - money > 0)
+                    if (this.rblExp.Value == "3" && money > 0 && mu.Purse - money >= 0)
                     {
 
                         try
@@ -82,6 +82,11 @@ namespace EvreTix.WebSite.User
                                 mue.HisTime = System.DateTime.Now;
                                 mue.OperatorIP = Request.UserHostAddress;
                                 B_History.GetInsert(mue);
+                            }
+                            else
+                            {
+                                ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('您的金额不足，目前余金额为" + mu.Purse + "元！');</script>");
+                                return;
                             }
                             if (new B_User().AddPurse(mu2.UserID, money))
                             {
