@@ -282,9 +282,9 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
         mue.Score = money;
         mue.OperatorIP = Request.UserHostAddress;
         mue.HisTime = System.DateTime.Now;
-        B_History.GetInsert(mue);
         if (result)
         {
+            B_History.GetInsert(mue);
             bool r = new B_InviteRecord().GetUpdateSet(mu.UserID, 1);
             if (r)
             {
