@@ -63,7 +63,7 @@ namespace EvreTix.BLL
         /// <summary>
         /// 没有该会员时为0
         /// </summary>
-        public int GetUserAllUserID(string userName)
+        public int GetUserIDByName(string userName)
         {
             M_UserInfo info = GetUserByName(userName);
             return info == null ? 0 : info.UserID;
@@ -72,7 +72,7 @@ namespace EvreTix.BLL
         /// <summary>
         /// 会员的真实姓名
         /// </summary>
-        public string GetUserBaseIDByUserID(int userId)
+        public string GetTrueNameByUserID(int userId)
         {
             DataTable dt = Sql.Query("select TrueName from ZL_User where UserID=@p0", userId);
             return dt.Rows.Count > 0 ? dt.Rows[0]["TrueName"].ToString() : "";

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using EvreTix.BLL;
 using EvreTix.Common;
+using EvreTix.Components;
 using EvreTix.Model;
 public partial class User_Info_PostPointP : BasePage
 {
@@ -14,7 +15,7 @@ public partial class User_Info_PostPointP : BasePage
     B_Group bgp = new B_Group();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Page.IsPostBack == false)
+        if (!Page.IsPostBack)
         {
             if (!buser.CheckLogin())
             {
@@ -22,8 +23,7 @@ public partial class User_Info_PostPointP : BasePage
                 return;
             }
             M_UserInfo uinfo = buser.GetLogin();
-            int UserID = uinfo.UserID;
-            HdnUserID.Value = UserID.ToString();
+            HdnUserID.Value = uinfo.UserID.ToString();
             UserName2.Text = "";
             lblCoin.Text = uinfo.Purse.ToString();
         }
@@ -31,17 +31,15 @@ public partial class User_Info_PostPointP : BasePage
     protected void EBtnSubmit_Click(object sender, EventArgs e)
     {
             M_UserInfo uinfo = buser.GetLogin();
-            string second = Second.Text;
-            if (StringHelper.MD5(second) == uinfo.PayPassWord)
+            if (StringHelper.MD5(Second.Text) == uinfo.PayPassWord)
             {
                 if (this.Page.IsValid)
                 {
                     M_UserInfo mu = buser.GetLogin();
                     int UserID = mu.UserID;
                     int Score = DataConverter.CLng(TxtScore.Text);
-                    double purse = Score * EvreTix.Components.SiteConfig.ConfigInfo().UserConfig.IntegralPercentage / 100;
-                    string mid = UserName2.Text;
-                    M_UserInfo NewuMsg = buser.GetUserByName(mid);
+                    double purse = Score * SiteConfig.UserConfig.IntegralPercentage / 100;
+                    M_UserInfo receiver = buser.GetUserByName(UserName2.Text);
                     //判断积分是否可以赠送
                     if ((TrueName.Text != "没有对应用户") && (TrueName.Text != ""))
                     {
@@ -62,7 +60,7 @@ public partial class User_Info_PostPointP : BasePage
                                     M_UserExpDomP gm = new M_UserExpDomP();
                                     gm.UserID = mu.UserID;
                                     gm.Operator = mu.UserID;
-                                    gm.Detail = mu.UserName + "赠送给" + NewuMsg.UserName + ":" + Score + "积分，付佣金：" + purse + "金额" + TxtDetail.Text;
+                                    gm.Detail = mu.UserName + "赠送给" + receiver.UserName + ":" + Score + "积分，付佣金：" + purse + "金额" + TxtDetail.Text;
                                     gm.Score = -purse;
                                     gm.HisTime = DateTime.Now;
                                     gm.OperatorIP = Request.UserHostAddress;
@@ -74,14 +72,14 @@ public partial class User_Info_PostPointP : BasePage
                                     return;
                                 }
                                 //*积分提升
-                                if (buser.AddExp(NewuMsg.UserID, Score))
+                                if (buser.AddExp(receiver.UserID, Score))
                                 {
                                     refund = false;
                                     //**生成一个获得积分的积分记录
                                     M_UserExpHis Exp = new M_UserExpHis();
-                                    Exp.UserID = NewuMsg.UserID;
+                                    Exp.UserID = receiver.UserID;
                                     Exp.Operator = mu.UserID;
-                                    Exp.detail = NewuMsg.UserName + "获得" + mu.UserName + "赠送:" + Score + "积分 " + TxtDetail.Text;
+                                    Exp.detail = receiver.UserName + "获得" + mu.UserName + "赠送:" + Score + "积分 " + TxtDetail.Text;
                                     Exp.score = Score;
                                     Exp.HisTime = DateTime.Now;
                                     Exp.OperatorIP = Request.UserHostAddress;
@@ -116,30 +114,27 @@ public partial class User_Info_PostPointP : BasePage
     {
         Response.Redirect("Userinfo.aspx?id=" + HdnUserID.Value);
     }
-    protected void TextBox4_TextChanged(object sender, EventArgs e)
+    protected void TxtScore_TextChanged(object sender, EventArgs e)
     {
         if (DataConverter.CDouble(TxtScore.Text) > 0)
         {
-            double x = Convert.ToDouble(TxtScore.Text);
-            EvreTix.Components.SiteConfigInfo info1 = EvreTix.Components.SiteConfig.ConfigInfo();
-            double purse = x * info1.UserConfig.IntegralPercentage / 100;
+            double purse = Convert.ToDouble(TxtScore.Text) * SiteConfig.UserConfig.IntegralPercentage / 100;
             Txtpurse.Text = purse.ToString();
         }
         else
         { TxtScore.Text = ""; Txtpurse.Text = ""; }
     }
     #region 根据用户名查询真实姓名
-    protected void TextBox2_TextChanged(object sender, EventArgs e)
+    protected void UserName2_TextChanged(object sender, EventArgs e)
     {
-        string mid = UserName2.Text;
-        int UserID = buser.GetUserAllUserID(mid);
+        int UserID = buser.GetUserIDByName(UserName2.Text);
         if (UserID == 0)
         {
             TrueName.Text = "没有对应用户";
         }
         else
         {
-            TrueName.Text = buser.GetUserBaseIDByUserID(UserID);
+            TrueName.Text = buser.GetTrueNameByUserID(UserID);
         }
     }
     #endregion
