@@ -23,15 +23,15 @@ public partial class User_Info_ExchangeSilverCoin : BasePage
                 function.WriteErrMsg("请先登录！", "/User/Login.aspx");
                 return;
             }
-            string ass = Request.CurrentExecutionFilePath;
+            string currentPath = Request.CurrentExecutionFilePath;
             DataTable dt = EvreTix.SQLDAL.Sql.Sel("ZL_User", "UserID=" + base.currentUser, "");
             if (dt.Rows.Count != 0)
             {
                 string seturl = dt.Rows[0]["seturl"].ToString();
-                string[] return_name = seturl.Split(',');
-                for (int i = 0; i < return_name.Length; i++)
+                string[] setUrls = seturl.Split(',');
+                for (int i = 0; i < setUrls.Length; i++)
                 {
-                    if (return_name[i].ToLower() == ass.ToLower())
+                    if (setUrls[i].ToLower() == currentPath.ToLower())
                     {//如果在此数组范围则弹出
                         DV_show.Visible = false;
                         Login.Visible = true;
@@ -61,8 +61,7 @@ public partial class User_Info_ExchangeSilverCoin : BasePage
     protected void sure_Click(object sender, EventArgs e)
     {
         M_UserInfo mu = buser.GetLogin();
-        string password = this.Second.Text;
-        if (EvreTix.Common.StringHelper.MD5(password) == mu.PayPassWord)
+        if (StringHelper.MD5(Second.Text) == mu.PayPassWord)
         {
             DV_show.Visible = true;
             Login.Visible = false;
@@ -79,13 +78,12 @@ public partial class User_Info_ExchangeSilverCoin : BasePage
     protected void EBtnSubmit_Click(object sender, EventArgs e)
     {
         M_UserInfo mu = buser.GetLogin();
-        double Dec_SCoin = DataConverter.CDouble(TxtExp.Text);
-        double Dec_ExpTakeOut = Dec_SCoin;
+        double expTakeOut = DataConverter.CDouble(TxtExp.Text);
 
-        if (Dec_ExpTakeOut > 0 && mu.UserExp >= Dec_ExpTakeOut)
+        if (expTakeOut > 0 && mu.UserExp >= expTakeOut)
         {
-            double added = Dec_ExpTakeOut * SiteConfig.UserConfig.PointSilverCoin / SiteConfig.UserConfig.ChangeSilverCoinByExp;
-            mu.UserExp = (int)(mu.UserExp - Dec_ExpTakeOut);
+            double added = expTakeOut * SiteConfig.UserConfig.PointSilverCoin / SiteConfig.UserConfig.ChangeSilverCoinByExp;
+            mu.UserExp = (int)(mu.UserExp - expTakeOut);
             mu.SilverCoin = mu.SilverCoin + added;
 
             if (buser.UpDateUser(mu))
@@ -94,8 +92,8 @@ public partial class User_Info_ExchangeSilverCoin : BasePage
                 mueh.UserID = mu.UserID;
                 mueh.Operator = mu.UserID;
                 mueh.OperatorIP = Request.UserHostAddress;
-                mueh.score = (int)(0 - Dec_ExpTakeOut);
-                mueh.detail = "使用积分" + Dec_ExpTakeOut + "分兑换" + added + "个银币";
+                mueh.score = (int)(0 - expTakeOut);
+                mueh.detail = "使用积分" + expTakeOut + "分兑换" + added + "个银币";
                 B_History.AddExpHis(mueh);
                 function.WriteSuccessMsg("使用积分兑换银币成功！", "/User/Info/UserInfo.aspx");
 
