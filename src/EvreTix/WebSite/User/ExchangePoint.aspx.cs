@@ -37,10 +37,10 @@ namespace EvreTix.WebSite.User
                 LblBalance.Text = mu.Purse + "元";
                 LblUserExp.Text = mu.UserExp.ToString();
 
-                bool flag1 = SiteConfig.UserConfig.MoneyExchangePointByMoney != 0 && SiteConfig.UserConfig.MoneyExchangePointByPoint != 0;
-                bool flag2 = SiteConfig.UserConfig.UserExpExchangePointByExp != 0 && SiteConfig.UserConfig.UserExpExchangePointByPoint != 0;
+                bool moneyRateSet = SiteConfig.UserConfig.MoneyExchangePointByMoney != 0 && SiteConfig.UserConfig.MoneyExchangePointByPoint != 0;
+                bool expRateSet = SiteConfig.UserConfig.UserExpExchangePointByExp != 0 && SiteConfig.UserConfig.UserExpExchangePointByPoint != 0;
 
-                if (!flag1 && !flag2)
+                if (!moneyRateSet && !expRateSet)
                 {
                     TxtBalance.Enabled = false;
                     TxtExp.Enabled = false;
@@ -52,7 +52,7 @@ namespace EvreTix.WebSite.User
                 }
                 else
                 {
-                    if (!flag1)
+                    if (!moneyRateSet)
                     {
                         RblExp.Checked = true;
                         RblBalance.Enabled = false;
@@ -64,7 +64,7 @@ namespace EvreTix.WebSite.User
                         LblMoneyRate.Text = SiteConfig.UserConfig.MoneyExchangePointByMoney + "元/" + SiteConfig.UserConfig.MoneyExchangePointByPoint + PointUnit;
                     }
 
-                    if (!flag2)
+                    if (!expRateSet)
                     {
                         RblExp.Enabled = false;
                         TxtExp.Enabled = false;
