@@ -29,8 +29,7 @@ public partial class User_Info_MemberUp : System.Web.UI.Page
             LblUserGrade.Text = bgp.GetByID(uinfo.GroupID).GroupName;
             LblBalance.Text = uinfo.Purse.ToString() + "元";
             //把不是免费的会员信息添加到列表里
-            DataTable dt = new DataTable();
-            dt = bgp.GetGroupWhere(" and RegSelect=0");
+            DataTable dt = bgp.GetGroupWhere(" and RegSelect=0");
             if (dt != null && dt.Rows.Count > 0)
             {
                 MemberUpRule.DataSource = dt;

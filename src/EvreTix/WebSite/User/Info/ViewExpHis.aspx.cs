@@ -26,13 +26,13 @@ namespace EvreTix.WebSite.User.Info
                     function.WriteErrMsg("缺少必要参数！", "ExpHis.aspx");
                     return;
                 }
-                M_UserExpHis mpth = B_History.GetExpHis(pid);
-                if (mpth.UserID != mu.UserID)
+                M_UserExpHis expHis = B_History.GetExpHis(pid);
+                if (expHis.UserID != mu.UserID)
                 {
                     function.WriteErrMsg("该记录不存在！", "ExpHis.aspx");
                     return;
                 }
-                RepNodeBind(mpth);
+                RepNodeBind(expHis);
             }
         }
         private void RepNodeBind(M_UserExpHis info)
