@@ -13,7 +13,7 @@
                 <ItemTemplate><tr><td><%# GetName(Eval("RecommUserId").ToString()) %></td><td><%# GetisVal(Eval("isValid").ToString()) %></td></tr></ItemTemplate>
             </asp:Repeater>
         </table>
-        <p>共<asp:Label ID="Allnum" runat="server" />条 <asp:Label ID="Toppage" runat="server" /> <asp:Label ID="Nextpage" runat="server" />
+        <p>共<asp:Label ID="Allnum" runat="server" />条 <asp:Label ID="Toppage" runat="server" /> <asp:Label ID="Prevpage" runat="server" />
             <asp:Label ID="Downpage" runat="server" /> <asp:Label ID="Endpage" runat="server" />
             页次：<asp:Label ID="Nowpage" runat="server" />/<asp:Label ID="PageSize" runat="server" />页
             <asp:TextBox ID="txtPage" runat="server" AutoPostBack="true" OnTextChanged="txtPage_TextChanged" />条/页

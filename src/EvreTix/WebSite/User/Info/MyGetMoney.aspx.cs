@@ -42,8 +42,7 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
                 //推荐记录的ID
                 int id = DataConverter.CLng(dr["id"]);
                 //推荐人ID
-                string RecommUserId = "";
-                RecommUserId = dr["RecommUserId"].ToString();
+                string RecommUserId = dr["RecommUserId"].ToString();
                 //验证后的状态
                 int isValid = DataConverter.CLng(dr["isValid"]);
                 int isReset = DataConverter.CLng(dr["isReset"]);
@@ -156,13 +155,7 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
             currentPage = DataConverter.CLng(Request.QueryString["CurrentPage"]);
         }
 
-        int page;
-        if (currentPage == 0)
-            page = 0;
-        else
-        {
-            page = currentPage;
-        }
+        int page = currentPage;
         if (page <= 0)
             page = 1;
         DataTable DT = binv.GetSelecByResetAndUser(0, buser.GetLogin().UserID);//缓存问题，修改无法及时刷新，直接调用方法，无缓存数据验证
@@ -196,7 +189,7 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
 
 
             this.Allnum.Text = DT.Rows.Count.ToString();
-            int pageCount = pds.PageCount, currentPageIndex = pds.CurrentPageIndex;
+            int pageCount = pds.PageCount;
             int prev = page - 1, next = page + 1, end = pageCount;
             if (pageCount <= page)
             {
@@ -210,21 +203,21 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
             if (prev <= 0)
             {
                 prev = 0;
-                Nextpage.Enabled = false;
+                Prevpage.Enabled = false;
             }
             else
             {
-                Nextpage.Enabled = true;
+                Prevpage.Enabled = true;
             }
             Toppage.Text = "<a href=?Currentpage=0&txtPage=" + pds.PageSize + ">首页</a>";
 
-            if (Nextpage.Enabled)
+            if (Prevpage.Enabled)
             {
-                Nextpage.Text = "<a href=?Currentpage=" + Convert.ToString(prev) + "&txtPage=" + pds.PageSize + ">上一页</a>";
+                Prevpage.Text = "<a href=?Currentpage=" + Convert.ToString(prev) + "&txtPage=" + pds.PageSize + ">上一页</a>";
             }
             else
             {
-                Nextpage.Text = "上一页";
+                Prevpage.Text = "上一页";
             }
             if (Downpage.Enabled)
             {
@@ -235,7 +228,7 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
                 Downpage.Text = "下一页";
             }
             Endpage.Text = "<a href=?Currentpage=" + end + "&txtPage=" + pds.PageSize + ">尾页</a>";
-            Nowpage.Text = page+"";
+            Nowpage.Text = page.ToString();
             PageSize.Text = pageCount.ToString();
             txtPage.Text = pds.PageSize.ToString();
 
@@ -274,7 +267,7 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
     {
         M_UserInfo mu = buser.GetLogin();
         double money = SumRebate(binv.GetSelecByResetAndUser(0, mu.UserID, 1), 0);
-        bool result = new B_User().AddPurse(mu.UserID, money);//转账户中
+        bool result = buser.AddPurse(mu.UserID, money);//转账户中
         M_UserExpDomP mue = new M_UserExpDomP();
         mue.UserID = mu.UserID;
         mue.Operator = 0;
@@ -285,7 +278,7 @@ public partial class User_Info_MyGetMoney : System.Web.UI.Page
         if (result)
         {
             B_History.GetInsert(mue);
-            bool r = new B_InviteRecord().GetUpdateSet(mu.UserID, 1);
+            bool r = binv.GetUpdateSet(mu.UserID, 1);
             if (r)
             {
                 ClientScript.RegisterClientScriptBlock(this.GetType(), "script", "<script>alert('转入成功!')</script>");
