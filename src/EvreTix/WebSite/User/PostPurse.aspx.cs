@@ -13,7 +13,7 @@ namespace EvreTix.WebSite.User
     public partial class PostPurse : BasePage
     {
         private B_User buser = new B_User();
-        private EvreTix.BLL.B_Group bgp = new EvreTix.BLL.B_Group();
+        private B_Group bgp = new B_Group();
         #region Page_Load
 
         protected void Page_Load(object sender, EventArgs e)
@@ -28,8 +28,7 @@ namespace EvreTix.WebSite.User
                     return;
                 }
                 M_UserInfo mu = buser.GetLogin();
-                int UserID = mu.UserID;
-                this.HdnUserID.Value = UserID.ToString();
+                this.HdnUserID.Value = mu.UserID.ToString();
                 if (!string.IsNullOrEmpty(Request.QueryString["Uname"]))
                 {
                     UserName2.Text = Request.QueryString["Uname"];
@@ -60,8 +59,7 @@ namespace EvreTix.WebSite.User
                 M_UserInfo mu = buser.GetLogin();
                 int UserID = mu.UserID;
                 double money = DataConverter.CDouble(TxtScore.Text);
-                string UserName = UserName2.Text;
-                M_UserInfo mu2 = new B_User().GetUserByName(UserName);
+                M_UserInfo mu2 = buser.GetUserByName(UserName2.Text);
                 if (mu2 != null && mu2.Email == UserEmail.Text)
                 {
                     #region//金额
@@ -72,7 +70,7 @@ namespace EvreTix.WebSite.User
                         {
 
 
-                            if (new B_User().MinusPurse(UserID, money))
+                            if (buser.MinusPurse(UserID, money))
                             {
                                 M_UserExpDomP mue = new M_UserExpDomP();
                                 mue.UserID = mu.UserID;
@@ -88,7 +86,7 @@ namespace EvreTix.WebSite.User
                                 ClientScript.RegisterStartupScript(typeof(string), "script", "<script>alert('您的金额不足，目前余金额为" + mu.Purse + "元！');</script>");
                                 return;
                             }
-                            if (new B_User().AddPurse(mu2.UserID, money))
+                            if (buser.AddPurse(mu2.UserID, money))
                             {
                                 M_UserExpDomP muea = new M_UserExpDomP();
                                 muea.UserID = mu2.UserID;
