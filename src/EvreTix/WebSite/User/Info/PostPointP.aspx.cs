@@ -38,7 +38,7 @@ public partial class User_Info_PostPointP : BasePage
                     M_UserInfo mu = buser.GetLogin();
                     int UserID = mu.UserID;
                     int Score = DataConverter.CLng(TxtScore.Text);
-                    double purse = Score * SiteConfig.UserConfig.IntegralPercentage / 100;
+                    double purse = GetPurse(Score);
                     M_UserInfo receiver = buser.GetUserByName(UserName2.Text);
                     //判断积分是否可以赠送
                     if ((TrueName.Text != "没有对应用户") && (TrueName.Text != ""))
@@ -118,11 +118,18 @@ public partial class User_Info_PostPointP : BasePage
     {
         if (DataConverter.CDouble(TxtScore.Text) > 0)
         {
-            double purse = Convert.ToDouble(TxtScore.Text) * SiteConfig.UserConfig.IntegralPercentage / 100;
+            double purse = GetPurse(Convert.ToDouble(TxtScore.Text));
             Txtpurse.Text = purse.ToString();
         }
         else
         { TxtScore.Text = ""; Txtpurse.Text = ""; }
+    }
+    /// <summary>
+    /// 赠送积分要付的佣金
+    /// </summary>
+    private double GetPurse(double score)
+    {
+        return score * SiteConfig.UserConfig.IntegralPercentage / 100;
     }
     #region 根据用户名查询真实姓名
     protected void UserName2_TextChanged(object sender, EventArgs e)
